@@ -254,7 +254,9 @@ public class EnemyCounter : MonoBehaviour
         //Offer Health
         if (offerHealth && !healthRejected)
         {
-            if (!m_AutoWatchCounting)
+            // Once the countdown has ended in an auto watch, no new one starts: its first step would
+            // clear m_SafeGaurdButton before the watch below could play.
+            if (!m_AutoWatchCounting && !m_AutoWatch)
             {
                 AnalyticsManager.Instance.m_NumberOfDeaths++;
                 StartCoroutine(AutoWatchTimer());
@@ -314,12 +316,12 @@ public class EnemyCounter : MonoBehaviour
                 if (m_AutoWatch || GUI.Button(new Rect((Screen.width * .14f) + (Screen.height * .45f), (Screen.height * .55f),
                                  (Screen.width * .72f - (Screen.height * .45f)), (Screen.width * .72f - (Screen.height * .45f)) / 4), TextureManager.Instance.m_DeathScriptTextureButtons[4]))
                 {
-                    // m_DecidedToLive ends the countdown loop, so this watch is not counted again
-                    // as an auto watch.
+                    // m_DecidedToLive ends a countdown loop still running, so this watch is not
+                    // counted again as an auto watch.
                     if (m_SafeGaurdButton)
                     {
                         //work around so Auto Watch does not record as manual watch
-                        m_DecidedToLive = true;
+                        m_DecidedToLive = m_AutoWatchCounting;
                         AnalyticsManager.Instance.IncrementDeathWatches(); 
                         AnalyticsManager.Instance.SendOffDeathVideos();
                         AdCentral.m_SaveLife = true;
