@@ -72,7 +72,8 @@ public class EnemyCounter : MonoBehaviour
 		playerObj = Camera.main.transform.GetComponent<CameraKick>().playerObj;
 
 		//the clocks
-		m_ClockAlreadyBeaten = (PlayerPrefs.GetInt("WeaponWon" + TimeManager.Instance.m_LevelIndex.ToString()) == 1);
+		// This level's index, as OnGUI sets it on a win: TimeManager still holds the last level won.
+		m_ClockAlreadyBeaten = (PlayerPrefs.GetInt("WeaponWon" + (int.Parse(Application.loadedLevelName[5].ToString()) - 1).ToString()) == 1);
 
 		//zombies killed
 		int numZombDead = PlayerPrefs.GetInt("Killed");
