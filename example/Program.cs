@@ -20,6 +20,8 @@ public static class Program
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 			Console.WriteLine(Do(line));
+		// Unity writes PlayerPrefs when the application quits.
+		PlayerPrefs.Save();
 	}
 
 	public static void Start(string prefsFile)
@@ -79,9 +81,9 @@ public static class Program
 		default:
 			return "unknown command " + words[0] + "; " + Help;
 		}
-		// One frame for the command to take effect, and one more for each scene it loads.
-		Engine.Frame();
-		for (int i = 0; i < 10 && Engine.Frame(); i++) { }
+		// Frames until two have passed without a scene load: a new screen draws all of itself on its second pass.
+		for (int quiet = 0, i = 0; quiet < 2 && i < 20; i++)
+			quiet = Engine.Frame() ? 0 : quiet + 1;
 		return "scene: " + Application.loadedLevelName + (Engine.QuitRequested ? " (quit)" : "") + "\n  " + string.Join("\n  ", Engine.Drawn);
 	}
 
