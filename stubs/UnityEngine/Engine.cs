@@ -21,11 +21,11 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_KeysDown = new HashSet<KeyCode>();
 		internal static string[] s_SceneNames;
 		internal static int s_Frame;
 		internal static double s_Time, s_RealTime, s_LevelTime;
-		internal static int s_PendingLevel = -1;
+		internal static int s_PendingLevel = -1, s_PendingAsync = -1;
 		static Action[] s_SceneBuilders;
 		static string s_Click;
 
@@ -41,6 +41,7 @@ namespace UnityEngine
 			s_SceneNames = sceneNames;
 			s_SceneBuilders = sceneBuilders;
 			PlayerPrefs.Load(prefsFile);
+			s_PendingAsync = -1;
 			LoadScene(0);
 		}
 
@@ -65,6 +66,9 @@ namespace UnityEngine
 			Drawn.Clear();
 			Broadcast("OnGUI");
 			s_Keys.Clear();
+			s_KeysDown.Clear();
+			// An asynchronous load ends with this frame, or with the next when a load of its own ends this one.
+			if (s_PendingLevel < 0) { s_PendingLevel = s_PendingAsync; s_PendingAsync = -1; }
 			if (s_PendingLevel < 0) return false;
 			LoadScene(s_PendingLevel);
 			return true;
@@ -87,11 +91,15 @@ namespace UnityEngine
 			return hit;
 		}
 
-		/// <summary>Holds the key down for the next frame.</summary>
-		public static void Press(KeyCode key)
+		/// <summary>Holds the key down for the next frames, one by default; it goes down in the first.</summary>
+		public static void Press(KeyCode key, int frames = 1)
 		{
-			s_Keys.Add(key);
-			Frame();
+			s_KeysDown.Add(key);
+			for (int i = 0; i < frames; i++)
+			{
+				s_Keys.Add(key);
+				Frame();
+			}
 		}
 
 		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }

@@ -28,6 +28,18 @@ namespace UnityEngine
 		public FontStyle fontStyle;
 		public bool wordWrap;
 		public TextAnchor alignment;
+
+		public GUIStyle() { }
+
+		public GUIStyle(GUIStyle other)
+		{
+			normal.textColor = other.normal.textColor;
+			font = other.font;
+			fontSize = other.fontSize;
+			fontStyle = other.fontStyle;
+			wordWrap = other.wordWrap;
+			alignment = other.alignment;
+		}
 	}
 
 	public class GUIStyleState

@@ -18,13 +18,25 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			int index = Array.IndexOf(Engine.s_SceneNames, name);
-			if (index < 0) Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-			else LoadLevel(index);
+			int index = Index(name);
+			if (index >= 0) LoadLevel(index);
 		}
 
-		public static void LoadLevelAsync(int index) { LoadLevel(index); }
-		public static void LoadLevelAsync(string name) { LoadLevel(name); }
+		/// <summary>The load goes on in the background and does not stop one that LoadLevel starts meanwhile.</summary>
+		public static void LoadLevelAsync(int index) { Engine.s_PendingAsync = index; }
+
+		public static void LoadLevelAsync(string name)
+		{
+			int index = Index(name);
+			if (index >= 0) LoadLevelAsync(index);
+		}
+
+		static int Index(string name)
+		{
+			int index = Array.IndexOf(Engine.s_SceneNames, name);
+			if (index < 0) Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+			return index;
+		}
 
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
@@ -48,7 +60,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return Engine.s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return Engine.s_Keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return Engine.s_KeysDown.Contains(key); }
 	}
 
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
