@@ -260,17 +260,17 @@ public class EnemyCounter : MonoBehaviour
             if (!m_AutoWatchCounting && !m_AutoWatch)
             {
                 AnalyticsManager.Instance.m_NumberOfDeaths++;
+
+                numberOfDeaths = PlayerPrefs.GetInt("Deaths"); // Get Player Prefs deaths value
+                numberOfDeaths = numberOfDeaths + 1; // Increment by one
+
+                PlayerPrefs.SetInt("Deaths", numberOfDeaths); // Set Player Prefs deaths value
+                PlayerPrefs.Save(); // Save Player Prefs
                 StartCoroutine(AutoWatchTimer());
             }
             // Gameplay stays frozen while the offer is shown; both answers set timeScale back to
             // 1.
             Time.timeScale = 0;
-
-            numberOfDeaths = PlayerPrefs.GetInt("Deaths"); // Get Player Prefs deaths value
-            numberOfDeaths = numberOfDeaths + 1; // Increment by one
-
-            PlayerPrefs.SetInt("Deaths", numberOfDeaths); // Set Player Prefs deaths value
-            PlayerPrefs.Save(); // Save Player Prefs
             
             GUI.depth = -1;
 

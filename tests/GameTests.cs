@@ -188,6 +188,7 @@ public class GameTests : IDisposable
 		Assert.Equal(new[] { "Advertisement.Show(death)", "Advertisement.Show(death)" }, AdsShown());
 		Assert.Equal(2, AnalyticsManager.Instance.m_NumberOfDeaths);
 		Assert.Equal(2, AnalyticsManager.Instance.m_NumberOfDeathWatches);
+		Assert.Equal(2, PlayerPrefs.GetInt("Deaths"));
 	}
 
 	[Fact]
