@@ -206,7 +206,6 @@ public class GuiTemp : MonoBehaviour {
 				isLoading = true;
 				audio.PlayOneShot(ButtonClicked);
 				int nextLv = PlayerPrefs.GetInt("NextLevel");
-				Application.LoadLevel(nextLv);
 				if (!UnityPro)
 				{
 					Application.LoadLevel(nextLv); 

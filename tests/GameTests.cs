@@ -233,7 +233,9 @@ public class GameTests : IDisposable
 		string score = Do("load Score");
 		Assert.Contains("[label] You Killed 3 Enemies", score);
 		Assert.Contains("[label] And you beat the level's timer!", score);
-		Assert.StartsWith("scene: Level2", Do("click Next"));
+		Assert.True(Engine.Click("Next"));
+		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.False(Engine.Frame() || Engine.Frame());
 	}
 
 	[Fact]
