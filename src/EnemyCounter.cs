@@ -108,7 +108,10 @@ public class EnemyCounter : MonoBehaviour
 			// offer on screen.
 			if (FPSPlayerComponent.hitPoints < 1 && healthRejected ) {KillPlayer();}
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			// OnGUI would freeze the game again before the load, so it is stopped first.
+			Time.timeScale = 1;
+			enabled = false;
 			Application.LoadLevel("LevelSelect");
 		}
 

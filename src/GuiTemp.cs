@@ -93,7 +93,7 @@ public class GuiTemp : MonoBehaviour {
 	void Update()
 	{
 
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			OnBackButtonPressed(true);
 		}
 	}

@@ -84,7 +84,9 @@ public class GameTests : IDisposable
 	public void MainMenuOpensLevelSelectAndCreditsShowsTrailersAndEscapeQuits()
 	{
 		Assert.StartsWith("scene: LevelSelect", ToLevelSelect());
-		Assert.StartsWith("scene: Menu", Do("key Escape"));
+		Engine.Press(KeyCode.Escape, 2);
+		Assert.StartsWith("scene: Menu", Do("wait 0"));
+		Assert.False(Engine.QuitRequested);
 		Assert.StartsWith("scene: Credits", Do("click Credits"));
 		Assert.StartsWith("scene: Menu", Do("key Escape"));
 		Do("click Trailers");
@@ -158,6 +160,12 @@ public class GameTests : IDisposable
 		Do("load Level5");
 		WinLevel();
 		Assert.StartsWith("scene: LevelSelect", Do("click Next"));
+
+		Do("load Level1");
+		WinLevel();
+		Engine.Press(KeyCode.Escape, 2);
+		Assert.StartsWith("scene: LevelSelect", Do("wait 0"));
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
