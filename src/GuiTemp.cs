@@ -169,7 +169,7 @@ public class GuiTemp : MonoBehaviour {
 			GUI.Label(new Rect((pos_x*2),(pos_y*2.7f), (pos_x*6.0f), (pos_x*1.5f)), imgs[10]);
 
 			int numZombDead = PlayerPrefs.GetInt("Killed");
-			GUIStyle temp = GameStyle;
+			GUIStyle temp = new GUIStyle(GameStyle);
 			GameStyle.normal.textColor = Color.white;
 			string killzone = "You Killed " + numZombDead.ToString() + " Enemies";
 			GUI.Label(new Rect((pos_x*2.3f),(pos_y*4.2f), (pos_x*6.0f), (pos_x)), killzone ,GameStyle);
@@ -233,7 +233,7 @@ public class GuiTemp : MonoBehaviour {
 		case Level.Credits:
 			transform.parent.FindChild("Levels").gameObject.SetActive(false);
 
-			temp = GameStyle;
+			temp = new GUIStyle(GameStyle);
 			GameStyle.wordWrap = false;
 			GUI.Label(new Rect((pos_x*.5f),(pos_y*3.25f),(pos_x*3.5f), (pos_y*1.3f)), "Project Manager     -   " + ProjectLeader, GameStyle);
 			GUI.Label(new Rect((pos_x*.5f),(pos_y*3.75f),(pos_x*3.5f), (pos_y*1.3f)), "Designer     -   " + Designer, GameStyle);

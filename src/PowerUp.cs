@@ -353,6 +353,7 @@ public static class PowerUp
             {
                 powerUpChosen = false;
                 buttonPressed = false;
+                congratsStartTime = 0f;
                 //Save
                 if (powerUpOffered == PowerUp.Type.bullet)
                 {
