@@ -244,11 +244,9 @@ public static class PowerUp
                 powerUpChosen = true;
             }
 
-            // BV is the same object as GameStyle, so these changes stay on the caller's style.
-            GUIStyle BV = GameStyle;
-            BV.fontSize = Screen.width / 35;
-            BV.wordWrap = true;
-            BV.normal.textColor = Color.white;
+            GameStyle.fontSize = Screen.width / 35;
+            GameStyle.wordWrap = true;
+            GameStyle.normal.textColor = Color.white;
 
             // With nothing to offer, go straight to the congrats view listing what is owned.
             if (powerUpOffered == PowerUp.Type.none)
@@ -259,16 +257,16 @@ public static class PowerUp
             {
 				GUI.DrawTexture(new Rect(Screen.width * 0.1f, Screen.height * 0.33f, Screen.width * 0.8f, .6f * Screen.height), Image.back);
 				
-				BV.alignment = TextAnchor.MiddleCenter;
-				BV.fontSize = Screen.width/20;
+				GameStyle.alignment = TextAnchor.MiddleCenter;
+				GameStyle.fontSize = Screen.width/20;
 
                 if (m_PlayerDied)
                 {
-                    GUI.Label(new Rect(Screen.width * 0.2f, Screen.height * 0.378f, Screen.width * 0.75f, Screen.height * 0.1f), "You died, Power-Up your hero!", BV);
+                    GUI.Label(new Rect(Screen.width * 0.2f, Screen.height * 0.378f, Screen.width * 0.75f, Screen.height * 0.1f), "You died, Power-Up your hero!", GameStyle);
                 }
                 else
                 {
-                    GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.5f, Screen.height * 0.1f), "Earn this Power-Up", BV);
+                    GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.5f, Screen.height * 0.1f), "Earn this Power-Up", GameStyle);
                 }
                 GUI.DrawTexture(new Rect(Screen.width * 0.12f, Screen.height * 0.46f, Screen.height * 0.45f, Screen.height * 0.45f), FindImage(powerUpOffered), ScaleMode.ScaleToFit);
                 
@@ -301,8 +299,8 @@ public static class PowerUp
                     
                 }
 
-                BV.fontSize = Screen.width / 35;
-                if (GUI.Button(new Rect(Screen.width * 0.40f + Screen.height * 0.225f, Screen.height * 0.775f, Screen.width * 0.2f, Screen.height * 0.1f), "No Thanks", BV))
+                GameStyle.fontSize = Screen.width / 35;
+                if (GUI.Button(new Rect(Screen.width * 0.40f + Screen.height * 0.225f, Screen.height * 0.775f, Screen.width * 0.2f, Screen.height * 0.1f), "No Thanks", GameStyle))
                 {
                     // Declining records today's day number and grants nothing, so the offer stays
                     // hidden until that number changes.
@@ -322,34 +320,34 @@ public static class PowerUp
             }
             GUI.DrawTexture(new Rect(Screen.width * 0.1f, Screen.height * 0.33f, Screen.width * 0.8f, .6f * Screen.height), Image.back);
 
-            BV.alignment = TextAnchor.MiddleCenter;
-            BV.fontSize = Screen.width/20;
+            GameStyle.alignment = TextAnchor.MiddleCenter;
+            GameStyle.fontSize = Screen.width/20;
 
-            GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.5f, Screen.height * 0.1f), "CONGRATS!!!", BV);
+            GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.5f, Screen.height * 0.1f), "CONGRATS!!!", GameStyle);
             GUI.DrawTexture(new Rect(Screen.width * 0.12f, Screen.height * 0.46f, Screen.height * 0.45f, Screen.height * 0.45f), FindImage(powerUpOffered));
             // Scales a 306×104 layout onto the right-hand width. At 1280×720 the factor is about
             // 1.953, so each 64 px icon becomes about 125 px.
-            float scaley2 = ((Screen.width * 0.72f - Screen.height * 0.45f) / 306f);
-            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f, Screen.height * 0.45f, scaley2 * 306f, scaley2 * 104f), Image.cornerScreen);
-            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + scaley2 * 10f, Screen.height * 0.45f + scaley2 * 30f, scaley2 * 64f, scaley2 * 64f), Image.bullet[(bullet == 1 || powerUpOffered == PowerUp.Type.bullet) ? 1 : 0]);
-            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + scaley2 * 84f, Screen.height * 0.45f + scaley2 * 30f, scaley2 * 64f, scaley2 * 64f), Image.bulletRIP[(bulletRIP == 1 || powerUpOffered == PowerUp.Type.bulletRIP) ? 1 : 0]);
-            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + scaley2 * 158f, Screen.height * 0.45f + scaley2 * 30f, scaley2 * 64f, scaley2 * 64f), Image.armor[(armor == 1 || powerUpOffered == PowerUp.Type.armor) ? 1 : 0]);
-            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + scaley2 * 232f, Screen.height * 0.45f + scaley2 * 30f, scaley2 * 64f, scaley2 * 64f), Image.speed[(speed == 1 || powerUpOffered == PowerUp.Type.speed) ? 1 : 0]);
+            float cornerScale = ((Screen.width * 0.72f - Screen.height * 0.45f) / 306f);
+            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f, Screen.height * 0.45f, cornerScale * 306f, cornerScale * 104f), Image.cornerScreen);
+            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + cornerScale * 10f, Screen.height * 0.45f + cornerScale * 30f, cornerScale * 64f, cornerScale * 64f), Image.bullet[(bullet == 1 || powerUpOffered == PowerUp.Type.bullet) ? 1 : 0]);
+            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + cornerScale * 84f, Screen.height * 0.45f + cornerScale * 30f, cornerScale * 64f, cornerScale * 64f), Image.bulletRIP[(bulletRIP == 1 || powerUpOffered == PowerUp.Type.bulletRIP) ? 1 : 0]);
+            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + cornerScale * 158f, Screen.height * 0.45f + cornerScale * 30f, cornerScale * 64f, cornerScale * 64f), Image.armor[(armor == 1 || powerUpOffered == PowerUp.Type.armor) ? 1 : 0]);
+            GUI.DrawTexture(new Rect(Screen.width * 0.14f + Screen.height * 0.45f + cornerScale * 232f, Screen.height * 0.45f + cornerScale * 30f, cornerScale * 64f, cornerScale * 64f), Image.speed[(speed == 1 || powerUpOffered == PowerUp.Type.speed) ? 1 : 0]);
 
-            BV.alignment = TextAnchor.UpperLeft;
+            GameStyle.alignment = TextAnchor.UpperLeft;
             GameStyle.fontSize = Screen.width/30;
 
             if(powerUpOffered == PowerUp.Type.none)
-                GUI.Label(new Rect(Screen.width * 0.15f, Screen.height * 0.38f, Screen.width * 0.72f, Screen.height * 0.5f), Message.congratsNone, BV);
+                GUI.Label(new Rect(Screen.width * 0.15f, Screen.height * 0.38f, Screen.width * 0.72f, Screen.height * 0.5f), Message.congratsNone, GameStyle);
 
             else
-                GUI.Label(new Rect(Screen.width * 0.14f + Screen.height * 0.45f, Screen.height * 0.7f, Screen.width * 0.72f - Screen.height * 0.45f, Screen.height * 0.21f), Message.congratsWithPowerUp, BV);
+                GUI.Label(new Rect(Screen.width * 0.14f + Screen.height * 0.45f, Screen.height * 0.7f, Screen.width * 0.72f - Screen.height * 0.45f, Screen.height * 0.21f), Message.congratsWithPowerUp, GameStyle);
 
             GameStyle.fontSize = Screen.width/50;
             GameStyle.alignment = TextAnchor.LowerRight;
             // Closing grants the offered type, records the day, and saves. Clearing both flags
             // makes the next offer roll again.
-            if (Time.timeSinceLevelLoad > congratsStartTime + 10f || GUI.Button(new Rect(Screen.width * 0.67f, Screen.height * 0.8f, Screen.width * 0.2f, Screen.height * 0.11f), "Close Window", BV))
+            if (Time.timeSinceLevelLoad > congratsStartTime + 10f || GUI.Button(new Rect(Screen.width * 0.67f, Screen.height * 0.8f, Screen.width * 0.2f, Screen.height * 0.11f), "Close Window", GameStyle))
             {
                 powerUpChosen = false;
                 buttonPressed = false;
