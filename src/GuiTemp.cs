@@ -67,8 +67,7 @@ public class GuiTemp : MonoBehaviour {
 		sensitivitySlider = PlayerPrefs.GetFloat("Sensitivity");
 		
 		// Stores 1 for true and 0 for false.
-		int value = Convert.ToInt32(UnityPro);
-		PlayerPrefs.SetInt("Pro", value);
+		PlayerPrefs.SetInt("Pro", Convert.ToInt32(UnityPro));
 		
 		// A stored 0 is treated as unset and replaced by 3, but sensitivitySlider keeps 0 for this
 		// run.
@@ -171,8 +170,8 @@ public class GuiTemp : MonoBehaviour {
 			int numZombDead = PlayerPrefs.GetInt("Killed");
 			GUIStyle temp = new GUIStyle(GameStyle);
 			GameStyle.normal.textColor = Color.white;
-			string killzone = "You Killed " + numZombDead.ToString() + " Enemies";
-			GUI.Label(new Rect((pos_x*2.3f),(pos_y*4.2f), (pos_x*6.0f), (pos_x)), killzone ,GameStyle);
+			string killedStr = "You Killed " + numZombDead.ToString() + " Enemies";
+			GUI.Label(new Rect((pos_x*2.3f),(pos_y*4.2f), (pos_x*6.0f), (pos_x)), killedStr ,GameStyle);
 
 
 			if (TimeManager.Instance.CompletedInTime())
