@@ -56,8 +56,7 @@ public class LevelButton : MonoBehaviour {
 		//currentObject
 		currentObject = this.transform.gameObject;
 		//increase size of text based of screen with
-		LevelStyle.fontSize = Screen.width/(10);
-		LevelStyle.font = (Font)Resources.Load("Minecrafter");
+		LevelStyle.fontSize = Screen.width/10;
 		LevelStyle.font = (Font)Resources.Load("Minecrafter");
 		LevelStyle.normal.textColor = Color.white;
 	}
